@@ -12,7 +12,7 @@ namespace AES2{
 		{
 		}
 		
-		private string DoEncryptRJ256(string prm_key, string prm_iv, string prm_text_to_encrypt)
+		public string DoEncryptRJ256(string prm_key, string prm_iv, string prm_text_to_encrypt)
 		{    
 			string sEncrypted = prm_text_to_encrypt;
 			RijndaelManaged objRijndaelManaged = new RijndaelManaged();
