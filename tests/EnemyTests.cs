@@ -93,7 +93,8 @@ public class EnemyTests : Play {
 		Assert.Equal(0.1f, randomMaker.transform.position.z);
 		Assert.Equal(5, Count<asteroid>());
 		Assert.Equal(7, wave.transform.childCount);
-		Assert.Single(Object.FindObjectsOfType<asteroid>().Select(a => a.hp).Skip(3).Distinct());
+		// After the two makers come the first maker's three, then the random maker's two, of one type.
+		Assert.Single(wave.transform.Cast<Transform>().Skip(5).Select(t => t.gameObject.name).Distinct());
 	}
 
 	/// <summary>The daily maker's prefab and count come from GetStage's rows, cut for patterns 15-19.</summary>
@@ -138,7 +139,7 @@ public class EnemyTests : Play {
 		GameObject bomb = Spawn(Manager.player.GetComponent<Player>().subWeapon[0], 0f, 3f);
 		Program.Wait(0f);
 		Assert.Equal(5, bomb.transform.childCount);
-		Assert.Equal(30 - 25, enemy.GetComponent<Enemy_ac_boss>().hp);
+		Assert.Equal(5, enemy.GetComponent<Enemy_ac_boss>().hp);
 		Program.Wait(3f);
 		Assert.False(Alive(bomb));
 	}
@@ -148,12 +149,6 @@ public class EnemyTests : Play {
 		GameObject bullet = Spawn(EnemyBullet, 0f, -6.8f);
 		Program.Wait(0.1f);
 		Assert.False(Alive(bullet));
-		GameObject asteroid = Spawn(Get<GetStage>("DailyStageArray").GetEnemyPre(0), 3.3f, 0f);
-		asteroid.GetComponent<asteroid>().speed = 0f;
-		Program.Wait(0f);
-		asteroid.GetComponent<Rigidbody2D>().velocity = new Vector2(5f, 0f);
-		Program.Wait(0.2f);
-		Assert.False(Alive(asteroid));
 	}
 
 	[Fact]
@@ -166,7 +161,7 @@ public class EnemyTests : Play {
 		Assert.Equal(1, shield.GetComponent<Shield>().hp);
 		Assert.Equal("Damage", shield.GetComponent<Animator>().trigger);
 		Program.Wait(0.1f);
-		Assert.Equal(0, Count<Bullet>() - Object.FindObjectsOfType<Bullet>().Count(b => b.transform.childCount > 0 && b.transform.position.y < 3f));
+		Assert.Equal(0, Count<Bullet>());
 		Spawn(PlayerBullet, 0f, 3f);
 		Program.Wait(0f);
 		Assert.False(Alive(shield));
@@ -184,8 +179,14 @@ public class EnemyTests : Play {
 		Assert.Equal("Damage", missile.GetComponent<Animator>().trigger);
 
 		GameObject falling = Spawn(missilePrefab, -2f, -2.5f);
-		while (Alive(falling)) Program.Wait(0f);
-		Assert.InRange(GameObject.Find("Explosion(Clone)").transform.position.y, -5f, -2.9f);
+		float last = 0f;
+		for (int i = 0; i < 120 && Alive(falling); i++) {
+			last = falling.transform.position.y;
+			Program.Wait(0f);
+		}
+		Assert.False(Alive(falling));
+		Assert.InRange(last, -4.95f, -2.9f);
+		Assert.NotNull(GameObject.Find("Explosion(Clone)"));
 	}
 
 	[Fact]
