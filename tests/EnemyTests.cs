@@ -38,10 +38,7 @@ public class EnemyTests : Play {
 		Assert.Equal(shoots, Count<Bullet>() + Count<Missile>() + holder.transform.childCount - 1 > 0);
 		MonoBehaviour script = enemy.GetComponents<MonoBehaviour>()[1];
 		int point = (int)script.GetType().GetField("point").GetValue(script);
-		for (int i = 0; i < 40 && Alive(enemy); i++) {
-			Spawn(PlayerBullet, enemy.transform.position.x, enemy.transform.position.y);
-			Program.Wait(0f);
-		}
+		ShootDown(enemy);
 		Assert.False(Alive(enemy));
 		Assert.Equal(point, Score.GetScore());
 		Assert.True(GameObject.Find("Explosion(Clone)") != null || GameObject.Find("Explosion2(Clone)") != null);
@@ -60,8 +57,7 @@ public class EnemyTests : Play {
 		Program.Wait(0.6f);
 		Assert.Equal(3, Count<Bullet>());
 		Assert.NotEqual(0f, enemy.GetComponent<Rigidbody2D>().velocity.x);
-		Spawn(PlayerBullet, enemy.transform.position.x, enemy.transform.position.y);
-		Program.Wait(0f);
+		ShootDown(enemy);
 		Assert.False(Alive(enemy));
 		Assert.Equal(100, Score.GetScore());
 	}
@@ -75,10 +71,7 @@ public class EnemyTests : Play {
 		Spawn(PlayerBullet, asteroid.transform.position.x, asteroid.transform.position.y);
 		Program.Wait(0f);
 		Assert.Equal("Damage", asteroid.GetComponent<Animator>().trigger);
-		for (int i = 0; i < 5 && Alive(asteroid); i++) {
-			Spawn(PlayerBullet, asteroid.transform.position.x, asteroid.transform.position.y);
-			Program.Wait(0f);
-		}
+		ShootDown(asteroid);
 		Assert.False(Alive(asteroid));
 		Assert.Equal(100, Score.GetScore());
 	}

@@ -59,6 +59,14 @@ public abstract class Play {
 		return go;
 	}
 
+	/// <summary>Player bullets at the target, one a frame, until it is gone.</summary>
+	protected static void ShootDown(GameObject target) {
+		for (int i = 0; i < 40 && Alive(target); i++) {
+			Spawn(PlayerBullet, target.transform.position.x, target.transform.position.y);
+			Program.Wait(0f);
+		}
+	}
+
 	protected static void HitPlayer() {
 		Spawn(EnemyBullet, Player.transform.position.x, Player.transform.position.y);
 		Program.Wait(0f);
