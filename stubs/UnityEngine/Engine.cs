@@ -207,12 +207,13 @@ namespace UnityEngine {
             for (int i = 0; i < bodies.Length; i++) bodies[i].transform.position = targets[i];
 
             Collider2D[] colliders = Components().OfType<Collider2D>().ToArray();
+            bool[] bodied = colliders.Select(c => c.GetComponent<Rigidbody2D>() != null).ToArray();
             HashSet<Tuple<Collider2D, Collider2D>> overlapping = new HashSet<Tuple<Collider2D, Collider2D>>();
             for (int i = 0; i < colliders.Length; i++) {
                 for (int j = i + 1; j < colliders.Length; j++) {
                     Collider2D a = colliders[i], b = colliders[j];
                     // As in Unity, two colliders without a body between them never meet.
-                    if (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null) continue;
+                    if (!bodied[i] && !bodied[j]) continue;
                     if (a.Overlaps(b)) overlapping.Add(a.id < b.id ? Tuple.Create(a, b) : Tuple.Create(b, a));
                 }
             }
