@@ -50,7 +50,7 @@ public static class GameScene {
 		Func<int, GameObject> dailyMaker = num => Prefab(Make("AsteroidMakerDaily"), (asteroidMakerDaily m) => { m.stageNum = 1; m.num = num; });
 
 		// The player: one bullet a level, more shots and power as it rises, and the two sub weapons.
-		GameObject[] levels = Enumerable.Range(1, 6).Select(n => Bullet("Bullet", "Bullet (Player)", 10, 1 + n / 4, 0,
+		GameObject[] levels = Enumerable.Range(1, 6).Select(n => Bullet("Bullet" + n, "Bullet (Player)", 10, 1 + n / 4, 0,
 			Enumerable.Range(0, n).Select(k => (k - (n - 1) / 2f) * 8f).ToArray())).ToArray();
 		GameObject bomb = Bullet("Bomb", "Bullet (Player)", 6, 5, 1, -40f, -20f, 0f, 20f, 40f);
 		GameObject shield = Prefab(Box(Make("Shield", null, "Player"), 1.2f, 0.4f), (Shield s) => { s.enemyFlag = false; s.hp = 3; });

@@ -72,14 +72,34 @@ public static class Program {
 		GameObject[] panels = { m.title, m.StageSelect, m.scoreBoard, m.myScoreUI, m.sendScore, m.playingUI, m.PauseUI, m.gameOver, m.ClearUI };
 		GameObject player = GameObject.Find("Player(Clone)");
 		int track = Array.FindIndex(GameObject.Find("bgm").GetComponents<AudioSource>(), a => a.isPlaying);
+		Texture back = GameObject.Find("Back").GetComponent<Renderer>().material.mainTexture;
+		switchWeaponButton weapons = UnityEngine.Object.FindObjectOfType<switchWeaponButton>();
+		string[] sounds = AudioSource.Started.Where(a => a.gameObject != m.BGM)
+			.GroupBy(a => a.gameObject.name + " " + Array.IndexOf(a.GetComponents<AudioSource>(), a)).Select(g => g.Key + " x" + g.Count()).ToArray();
+		AudioSource.Started.Clear();
+		// A bullet counts once, by its holder, on its shots' layer.
+		var inPlay = UnityEngine.Object.FindObjectsOfType<Collider2D>().Where(c => c.GetComponent<Bullet>() == null).Select(c => new {
+			layer = LayerMask.LayerToName(c.gameObject.layer),
+			thing = c.transform.parent != null && c.transform.parent.GetComponent<Bullet>() != null ? c.transform.parent.gameObject : c.gameObject,
+		}).Distinct().ToArray();
+		string[] shown = { "Enemy", "Item", "Shield", "Bullet (Enemy)" };
 		return string.Join(Environment.NewLine, new[] { "panels: " + string.Join(", ", panels.Where(p => p.activeSelf).Select(p => p.name)) }
-			.Concat(UnityEngine.Object.FindObjectsOfType<Text>().Select(t => "  " + t.gameObject.name + ": " + t.text.Replace("\n", " | ")))
+			.Concat(m.playingUI.activeSelf ? new[] { "  sub weapon: " + (m.subReady.activeSelf ? "ready" : "not ready")
+				+ ", button: " + string.Join(", ", weapons.buttonObj.Where(b => b.activeSelf).Select(b => b.name)) } : new string[0])
+			// A ranking row's texts share a line, under the row's name.
+			.Concat(UnityEngine.Object.FindObjectsOfType<Text>()
+				.GroupBy(t => t.transform.parent.gameObject.name.EndsWith("(Clone)") ? t.transform.parent.gameObject : t.gameObject)
+				.Select(row => "  " + row.Key.name + ": " + string.Join(" | ", row.Select(t => t.text.Replace("\n", " | ")))))
 			.Concat(UnityEngine.Object.FindObjectsOfType<Slider>().Select(s => "  " + s.gameObject.name + ": " + s.value))
+			.Concat(new[] { "player: " + (player == null ? "none" : player.transform.position + " hp " + player.GetComponent<Player>().hp) })
+			.Concat(inPlay.Where(i => shown.Contains(i.layer) || i.thing.GetComponent<Shield>() != null)
+				.Select(i => "  " + i.thing.name + " " + i.thing.transform.position))
 			.Concat(new[] {
-				"player: " + (player == null ? "none" : player.transform.position + " hp " + player.GetComponent<Player>().hp),
-				"enemies: " + UnityEngine.Object.FindObjectsOfType<Collider2D>().Count(c => LayerMask.LayerToName(c.gameObject.layer) == "Enemy"),
+				"player bullets: " + string.Join(", ", inPlay.Where(i => i.layer == "Bullet (Player)").GroupBy(i => i.thing.name).Select(g => g.Key + " x" + g.Count())),
+				"background: " + (back == null ? "none" : back.name),
 				"banner: " + (DummyClient.Shown ? "shown" : "hidden"),
 				"bgm: " + (track < 0 ? "none" : "track " + track),
+				"sounds: " + string.Join(", ", sounds),
 			}));
 	}
 }

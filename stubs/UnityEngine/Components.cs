@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the built-in components the scripts use, each plain. No renderer:
-// textures are blank and audio sources only remember whether they play.
+// textures are blank and audio sources only remember whether they play and that they started.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine {
     public class Rigidbody2D : Component {
@@ -69,10 +70,14 @@ namespace UnityEngine {
     }
 
     public class AudioSource : Component {
+        /// <summary>Every source started, in order, for the host to read and empty; nothing is heard.</summary>
+        public static readonly List<AudioSource> Started = new List<AudioSource>();
+
         public bool isPlaying { get; private set; }
 
         public void Play() {
             isPlaying = true;
+            Started.Add(this);
         }
 
         public void Stop() {
