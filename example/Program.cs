@@ -1,6 +1,7 @@
 // The start: builds the scene, then reads a player's typed commands until the input ends, and
-// after each prints what the player would see.
+// after each prints what the player would see and hear.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using GoogleMobileAds.Common;
@@ -74,8 +75,8 @@ public static class Program {
 		int track = Array.FindIndex(GameObject.Find("bgm").GetComponents<AudioSource>(), a => a.isPlaying);
 		Texture back = GameObject.Find("Back").GetComponent<Renderer>().material.mainTexture;
 		switchWeaponButton weapons = UnityEngine.Object.FindObjectOfType<switchWeaponButton>();
-		string[] sounds = AudioSource.Started.Where(a => a.gameObject != m.BGM)
-			.GroupBy(a => a.gameObject.name + " " + Array.IndexOf(a.GetComponents<AudioSource>(), a)).Select(g => g.Key + " x" + g.Count()).ToArray();
+		string sounds = Counted(AudioSource.Started.Where(a => a.gameObject != m.BGM)
+			.Select(a => a.gameObject.name + " " + Array.IndexOf(a.GetComponents<AudioSource>(), a)));
 		AudioSource.Started.Clear();
 		// A bullet counts once, by its holder, on its shots' layer.
 		var inPlay = UnityEngine.Object.FindObjectsOfType<Collider2D>().Where(c => c.GetComponent<Bullet>() == null).Select(c => new {
@@ -95,11 +96,16 @@ public static class Program {
 			.Concat(inPlay.Where(i => shown.Contains(i.layer) || i.thing.GetComponent<Shield>() != null)
 				.Select(i => "  " + i.thing.name + " " + i.thing.transform.position))
 			.Concat(new[] {
-				"player bullets: " + string.Join(", ", inPlay.Where(i => i.layer == "Bullet (Player)").GroupBy(i => i.thing.name).Select(g => g.Key + " x" + g.Count())),
+				"player bullets: " + Counted(inPlay.Where(i => i.layer == "Bullet (Player)").Select(i => i.thing.name)),
 				"background: " + (back == null ? "none" : back.name),
 				"banner: " + (DummyClient.Shown ? "shown" : "hidden"),
 				"bgm: " + (track < 0 ? "none" : "track " + track),
-				"sounds: " + string.Join(", ", sounds),
+				"sounds: " + sounds,
 			}));
+	}
+
+	/// <summary>Each name once, in the order first met, with how many times it came.</summary>
+	static string Counted(IEnumerable<string> names) {
+		return string.Join(", ", names.GroupBy(n => n).Select(g => g.Key + " x" + g.Count()));
 	}
 }
