@@ -35,6 +35,7 @@ namespace UnityEngine {
             invokes.Clear();
             destroys.Clear();
             touching.Clear();
+            AudioSource.Started.Clear();
             now = 0;
             Time.time = 0f;
             Time.timeScale = 1f;
