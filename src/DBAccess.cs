@@ -36,6 +36,10 @@ public class DBAccess: MonoBehaviour{
 
 		yield return result_session;
 
+		if (result_session.error != null) {
+			Debug.Log (result_session.error);
+			yield break;
+		}
 		Debug.Log ("session received");
 
 		if (result_session.responseHeaders.ContainsKey("SET-COOKIE")) {

@@ -116,7 +116,7 @@ public class Enemy : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D collision) {
 		string tag = LayerMask.LayerToName (collision.gameObject.layer);
 
-		if (tag == "Bullet (Player)") {
+		if (tag == "Bullet (Player)" && hp > 0) {
 			Transform holder = collision.transform.parent;
 			Bullet bullet = holder.GetComponent<Bullet>();
 			hp = hp - bullet.power;

@@ -65,11 +65,13 @@ public class Enemy2 : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D collision) {
 		string tag = LayerMask.LayerToName (collision.gameObject.layer);
 
-		if (tag == "Bullet (Player)") {
+		if (tag == "Bullet (Player)" && hp > 0) {
 			Transform holder = collision.transform.parent;
 			Bullet bullet = holder.GetComponent<Bullet>();
 			hp = hp - bullet.power;
-			Destroy (collision.gameObject);
+			if (bullet.bstay != 1) {
+				Destroy (collision.gameObject);
+			}
 			if (hp <= 0) {
 				FindObjectOfType<Score> ().AddPoint (point);
 				spaceship.Explosion ();

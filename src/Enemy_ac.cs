@@ -50,7 +50,7 @@ public class Enemy_ac : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D collision) {
 		string tag = LayerMask.LayerToName (collision.gameObject.layer);
 		
-		if (tag == "Bullet (Player)") {
+		if (tag == "Bullet (Player)" && hp > 0) {
 			Transform holder = collision.transform.parent;
 			Bullet bullet = holder.GetComponent<Bullet>();
 			hp = hp - bullet.power;

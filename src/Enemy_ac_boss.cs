@@ -86,7 +86,6 @@ public class Enemy_ac_boss : MonoBehaviour {
 				}
 				myCount = 0;
 			}
-			myCount++;
 			waitCount += 0.1f;
 			yield return new WaitForSeconds(0.1f);
 		}
@@ -107,7 +106,7 @@ public class Enemy_ac_boss : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D collision) {
 		string tag = LayerMask.LayerToName (collision.gameObject.layer);
 		
-		if (tag == "Bullet (Player)") {
+		if (tag == "Bullet (Player)" && hp > 0) {
 			Transform holder = collision.transform.parent;
 			Bullet bullet = holder.GetComponent<Bullet>();
 			hp = hp - bullet.power;

@@ -66,7 +66,7 @@ public class Enemy_seeker : MonoBehaviour {
     /// </summary>
     private void OnTriggerEnter2D(Collider2D c) {
         string layerName = LayerMask.LayerToName(c.gameObject.layer);
-        if (layerName != "Bullet (Player)") return;
+        if (layerName != "Bullet (Player)" || hp <= 0) return;
 
         Transform p = c.transform.parent;
         Bullet bullet = p.GetComponent<Bullet>();

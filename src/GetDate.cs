@@ -41,16 +41,20 @@ public class GetDate : MonoBehaviour {
 
         yield return result;
 
-        // The old rows are cleared only after the download finishes, so the previous list stays on
-        // screen while waiting.
-        scrollContent.GetComponent<ScrollController>().DestroyAllNode();
-
         string myName = PlayerPrefs.GetString("name");
 
         Debug.Log(result.text);
 
-        // Expects a JSON array of objects that each have "name" and "highscore".
+        // Expects a JSON array of objects that each have "name" and "highscore"; a failed download
+        // or other text leaves the old list as it is.
         IList json = (IList)Json.Deserialize(result.text);
+        if (json == null) {
+            yield break;
+        }
+
+        // The old rows are cleared only after the download finishes, so the previous list stays on
+        // screen while waiting.
+        scrollContent.GetComponent<ScrollController>().DestroyAllNode();
         
         //1番目に処理
         int count = 1;

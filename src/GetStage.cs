@@ -95,11 +95,11 @@ public class GetStage : MonoBehaviour {
             int type = int.Parse((string)item["pattern"]);
             int num = int.Parse((string)item["num"]);
 
-            // Rows fill from index 0 again on each fetch, so a shorter reply leaves older rows
-            // after it.
             stageArray[count1] = new int[] { enemyType, snum, type, num };
 
             count1++;
         }
+        // Rows fill from index 0 again on each fetch; those after a shorter reply are emptied.
+        System.Array.Clear(stageArray, count1, stageArray.Length - count1);
     }
 }

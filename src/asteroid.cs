@@ -49,7 +49,7 @@ public class asteroid : MonoBehaviour {
 	
 	void OnTriggerEnter2D ( Collider2D c ) {
 		string clayerName = LayerMask.LayerToName(c.gameObject.layer);
-		if ( clayerName == "Bullet (Player)" ) {
+		if ( clayerName == "Bullet (Player)" && hp > 0 ) {
 			// Power is read from the collider's parent, so a bullet's collider must sit on a child
 			// of its Bullet object.
 			Transform bullet = c.transform.parent;

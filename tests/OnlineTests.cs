@@ -135,8 +135,8 @@ public class OnlineTests : Play, IClassFixture<ScoresServer> {
 		Begin(2);
 		Program.Wait(0f);
 		Transform wave = GameObject.Find("Emitter").transform.GetChild(0);
-		// Row 1 now names 5 small enemies; row 2, left from the first reply, names 3 more.
-		Assert.Equal(8, wave.Cast<Transform>().Count(t => t.GetComponent<Enemy>() != null));
+		// Row 1 now names 5 small enemies; row 2 of the first reply is gone.
+		Assert.Equal(5, wave.Cast<Transform>().Count(t => t.GetComponent<Enemy>() != null));
 		Assert.Equal(0, wave.Cast<Transform>().Count(t => t.GetComponent<asteroid>() != null));
 	}
 }
