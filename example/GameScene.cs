@@ -213,7 +213,10 @@ public static class GameScene {
 		return Prefab(bullet, (Bullet b) => { b.speed = speed; b.power = power; b.bstay = bstay; });
 	}
 
-	/// <summary>A ship prefab: Spaceship, its own script, a body, an animator and its muzzles.</summary>
+	/// <summary>
+	/// A ship prefab: Spaceship, its own script, a body, an animator and its muzzles. An initPosition
+	/// sits beside the ship, not below it, so a container made as the ship leaves starts in DestroyArea.
+	/// </summary>
 	static GameObject Ship<T>(string name, string layer, float speed, float shotDelay, GameObject bullet, GameObject explosion, Action<T> setUp, params string[] muzzles) where T : Component, new() {
 		GameObject ship = Body(Make(name, null, layer), 0.8f, 0.8f);
 		Spaceship spaceship = ship.AddComponent<Spaceship>();
@@ -223,7 +226,10 @@ public static class GameScene {
 		spaceship.bullet = bullet;
 		spaceship.explosion = explosion;
 		ship.AddComponent<Animator>();
-		foreach (string muzzle in muzzles) Make(muzzle, ship.transform, null, 0f, -0.5f);
+		foreach (string muzzle in muzzles) {
+			bool beside = muzzle == "initPosition";
+			Make(muzzle, ship.transform, null, beside ? 0.9f : 0f, beside ? 0f : -0.5f);
+		}
 		return Prefab(ship, setUp);
 	}
 
