@@ -28,7 +28,6 @@ public class Enemy : MonoBehaviour {
                 {
                     foreach (Transform child in transform)
                     {
-                        Vector2 shotPosition = child.transform.position;
                         Vector2 playerPos = FindObjectOfType<Player>().transform.position;
                         
                         float aim = GetAim(transform.position,playerPos);

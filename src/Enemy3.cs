@@ -41,7 +41,6 @@ public class Enemy3 : MonoBehaviour {
 					myCount++;
 
 					foreach (Transform child in transform) {
-						Vector2 shotPosition = child.transform.position;
 						Vector2 playerPos = FindObjectOfType<Player> ().transform.position;
 						
 						float aim = GetAim (transform.position, playerPos);

@@ -73,7 +73,6 @@ public class Enemy_ac_boss : MonoBehaviour {
 			if(myCount > myCountMax){
 				foreach (Transform child in transform) {
 					if(child.gameObject.name == "shotPosition"){
-						Vector2 shotPosition = child.transform.position;
 						Vector2 playerPos = FindObjectOfType<Player>().transform.position;
 						
 						float aim = GetAim(transform.position,playerPos);

@@ -33,7 +33,7 @@ public class Enemy_hitaway : MonoBehaviour {
 
             Move(transform.up * -1f);
 
-            while(true){ float diff = Mathf.Abs(startPositionY - transform.position.y);
+            while(true){
                 // Leaves the descent once the y position drops below moveDistance, so moveDistance
                 // is an absolute screen height, not a distance travelled.
                 if (transform.position.y < moveDistance) {

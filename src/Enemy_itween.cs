@@ -20,7 +20,6 @@ public class Enemy_itween : MonoBehaviour {
         if (!spaceship.canShot) yield break;
 
         float nowX = transform.position.x;
-        float nowY = transform.position.y;
 
         float moveDirection;
         // Enemies spawned left of centre travel 6 units right, others 6 units left.

@@ -25,7 +25,6 @@ public class Enemy_itween2 : MonoBehaviour {
 
         //数値を一回自身が持っておくのか・・・
         float nowX = transform.position.x;
-        float nowY = transform.position.y;
 
         float moveDirection;
         if (nowX < 0) {
@@ -73,18 +72,17 @@ public class Enemy_itween2 : MonoBehaviour {
     }
 
     public void OneShot() {
-        foreach (var shotPosition in this.transform) {
+        foreach (Transform shotPosition in this.transform) {
 
-            Vector2 start = (Vector2)((Transform)shotPosition).transform.position;
             // FindObjectOfType runs for each shot position and the aim is taken from the ship
             // centre, not the muzzle.
-            Vector2 target = (Vector2)GameObject.FindObjectOfType<Player>().transform.position;
+            Vector2 target = GameObject.FindObjectOfType<Player>().transform.position;
 
             float rot = GetAim(this.transform.position, target);
             float dif = Random.Range(-5f, 5f);
-            ((Transform)shotPosition).Rotate(0, 0, rot + 90 + dif); //Rotate(x,y,z)
-            this.spaceship.Shot(((Transform)shotPosition).transform);
-            ((Transform)shotPosition).Rotate(0, 0, -rot - 90 - dif);
+            shotPosition.Rotate(0, 0, rot + 90 + dif); //Rotate(x,y,z)
+            this.spaceship.Shot(shotPosition);
+            shotPosition.Rotate(0, 0, -rot - 90 - dif);
         }
     }
 

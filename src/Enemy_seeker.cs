@@ -17,13 +17,11 @@ public class Enemy_seeker : MonoBehaviour {
             // Reads the player position once per cycle, so every muzzle in a volley aims at the
             // same point.
             var playerPos = (Vector2)GameObject.FindObjectOfType<Player>().transform.position;
-            foreach (var shotPosition in this.transform) { //ここが全弾発射メソッド
-                Vector2 p1 = (Vector2)((Transform)shotPosition).transform.position;
-
+            foreach (Transform shotPosition in this.transform) { //ここが全弾発射メソッド
                 float rot = GetAim(this.transform.position, playerPos);
-                ((Transform)shotPosition).Rotate(0, 0, rot + 90);
-                this.spaceship.Shot(((Transform)shotPosition).transform);
-                ((Transform)shotPosition).Rotate(0, 0, -rot - 90);
+                shotPosition.Rotate(0, 0, rot + 90);
+                this.spaceship.Shot(shotPosition);
+                shotPosition.Rotate(0, 0, -rot - 90);
             }
 
             Vector2 thisvec = new Vector2(this.transform.position.x, this.transform.position.y);

@@ -26,19 +26,14 @@ public class Enemy_torret : MonoBehaviour {
         while (true) {
             var playerPos = (Vector2)GameObject.FindObjectOfType<Player>().transform.position;
 
-            foreach (var shotPosition in this.transform) { //ここが全弾発射メソッド
-                Vector2 p1 = (Vector2)((Transform)shotPosition).transform.position;
-
+            foreach (Transform shotPosition in this.transform) { //ここが全弾発射メソッド
                 float rot = GetAim(this.transform.position, playerPos);
                 // Rotates the whole enemy, not a muzzle, so every child shot position turns with
                 // it.
                 this.transform.rotation = Quaternion.Euler(0, 0, rot + 90);
 
-                this.spaceship.Shot(((Transform)shotPosition).transform);
+                this.spaceship.Shot(shotPosition);
             }
-
-            Vector2 thisvec = new Vector2(this.transform.position.x, this.transform.position.y);
-            Vector2 tmpvec = GetAimVec(thisvec, playerPos);
 
             Move(moveDirection);
             // The wait is shotDelay plus or minus up to 1 s; a shotDelay under 1 s can give a zero
