@@ -90,12 +90,12 @@ public class GetStage : MonoBehaviour {
         foreach (IDictionary item in json) {
             // Every field must come as a JSON string holding an integer, or the cast or parse
             // throws.
-            int enemyType = int.Parse((string)item["stage"]);
+            int stage = int.Parse((string)item["stage"]);
             int snum = int.Parse((string)item["snum"]);
-            int type = int.Parse((string)item["pattern"]);
+            int pattern = int.Parse((string)item["pattern"]);
             int num = int.Parse((string)item["num"]);
 
-            stageArray[count1] = new int[] { enemyType, snum, type, num };
+            stageArray[count1] = new int[] { stage, snum, pattern, num };
 
             count1++;
         }

@@ -115,8 +115,8 @@ public class Manager : MonoBehaviour {
         GameObject.Find("Score GUI").GetComponent<Score>().SetScore(0);
         BGM.GetComponent<bgm>().stopSound(GameObject.Find("Emitter").GetComponent<Emitter>().GetStageNum()); //bgmもここでは無いと困る
 
-        Score GameManager = FindObjectOfType<Score>();
-        GameManager.SetScore(0);
+        Score score = FindObjectOfType<Score>();
+        score.SetScore(0);
 
         returnToTitle();
 

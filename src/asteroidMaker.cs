@@ -18,7 +18,7 @@ public class asteroidMaker : MonoBehaviour {
 	void Start () {
 		emitterObj = GameObject.Find("Emitter");
 		
-		GameObject parentsParentObj = transform.parent.gameObject;
+		GameObject parentObj = transform.parent.gameObject;
 		int ii = 0;
 	
 			for(ii=0; ii<numAsteroid; ii++) {
@@ -32,7 +32,7 @@ public class asteroidMaker : MonoBehaviour {
 					asteroidObj.transform.parent = emitterObj.transform;
 				}
 				else {
-					asteroidObj.transform.parent = parentsParentObj.transform;
+					asteroidObj.transform.parent = parentObj.transform;
 				}
 			}
 		// Only z changes, to 0.1; x and y stay.

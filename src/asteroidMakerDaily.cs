@@ -56,7 +56,7 @@ public class asteroidMakerDaily : MonoBehaviour {
 			numAsteroid = numAsteroid/3;
 		}
 		
-		GameObject parentsParentObj = transform.parent.gameObject;
+		GameObject parentObj = transform.parent.gameObject;
 		int ii = 0;
 	
 			for(ii=0; ii<numAsteroid; ii++) {
@@ -68,7 +68,7 @@ public class asteroidMakerDaily : MonoBehaviour {
 					asteroidObj.transform.parent = emitterObj.transform;
 				}
 				else {
-					asteroidObj.transform.parent = parentsParentObj.transform;
+					asteroidObj.transform.parent = parentObj.transform;
 				}
 			}
 		Vector3 movedPos = new Vector3(transform.position.x, transform.position.y, 0.1f);

@@ -19,7 +19,7 @@ public class asteroidMakerRandom : MonoBehaviour {
 		// returns Length.
 		int num = Random.Range(0, asteroidPre.Length);
 		
-		GameObject parentsParentObj = transform.parent.gameObject;
+		GameObject parentObj = transform.parent.gameObject;
 		int ii = 0;
 	
 			for(ii=0; ii<numAsteroid; ii++) {
@@ -31,7 +31,7 @@ public class asteroidMakerRandom : MonoBehaviour {
 					asteroidObj.transform.parent = emitterObj.transform;
 				}
 				else {
-					asteroidObj.transform.parent = parentsParentObj.transform;
+					asteroidObj.transform.parent = parentObj.transform;
 				}
 			}
 		Vector3 movedPos = new Vector3(transform.position.x, transform.position.y, 0.1f);
