@@ -16,7 +16,7 @@ public class Bullet : MonoBehaviour {
 		Destroy (gameObject, lifeTime);
 	}
 
-	public int GetPoser(){
+	public int GetPower(){
 		return power;
 	}
 

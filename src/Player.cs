@@ -38,7 +38,7 @@ public class Player : MonoBehaviour {
 	int[] LevelUP = {2000, 4000, 6000};
 	
 	public float kinsetuBonus =0.1f;
-	private float kinsetuLange = 3.0f;
+	private float kinsetuRange = 3.0f;
 	
 	/// <summary>
 	/// Firing and cooldowns run on a fixed 0.1 s step, not per frame. Every counter is in seconds
@@ -65,7 +65,7 @@ public class Player : MonoBehaviour {
 			if(hit = Physics2D.Raycast(transform.position, Vector2.up, 10f, mask)) {
 				GameObject targetObj = hit.transform.gameObject;
 				float kyori = Mathf.Abs(targetObj.transform.position.y-transform.position.y);
-				if (kyori < kinsetuLange) {
+				if (kyori < kinsetuRange) {
 					// The flag makes sure the bonus is subtracted once on entering range and added
 					// back once on leaving it. Score.AddPoint reads the same flag when it resets
 					// shotDelay.

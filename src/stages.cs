@@ -14,7 +14,7 @@ public class stages : MonoBehaviour {
 	/// <summary>
 	/// Counts entries in stageList, so this is the number of stages.
 	/// </summary>
-	public int WaveNum(){
+	public int StageNum(){
 		return stageList.Length;
 	}
 }
