@@ -40,8 +40,7 @@ public class Manager : MonoBehaviour {
 	
     public void GameStartSame()
     {
-        int tmp = GameObject.Find("Emitter").GetComponent<Emitter>().GetStageNum();
-        GameStart(tmp);
+        GameStart(GameObject.Find("Emitter").GetComponent<Emitter>().GetStageNum());
     }
     public void GameStart(int num) {
         GameObject.Find("Emitter").GetComponent<Emitter>().resetWave();

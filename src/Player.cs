@@ -133,11 +133,7 @@ public class Player : MonoBehaviour {
 			}
 			
 			
-			float tmpPosX = myTouch.deltaPosition.x;
-			float tmpPosY = myTouch.deltaPosition.y;
-			
-			Vector2 direction = new Vector2(tmpPosX, tmpPosY);
-			Move(direction);
+			Move(myTouch.deltaPosition);
 		}
 
 	}

@@ -231,8 +231,7 @@ public class Score : MonoBehaviour {
 	}
 	
 	public int GetHighScoreFame() {
-		int tmpval = PlayerPrefs.GetInt(highScoreFameKey, 0);
-		return tmpval;
+		return PlayerPrefs.GetInt(highScoreFameKey, 0);
 	}
 	
 	public DateTime GetDay() {

@@ -17,18 +17,15 @@ public class myScore : MonoBehaviour {
 	}
 	
 	public void SetHs(int num) {
-		string tmpStr = num.ToString();
-		hsTx.text = tmpStr;
+		hsTx.text = num.ToString();
 	}
 	
 	public void SetDHs(int num) {
-		string tmpStr = num.ToString();
-		dhsTx.text = tmpStr;
+		dhsTx.text = num.ToString();
 	}
 	
 	public void SetS(int num) {
-		string tmpStr = num.ToString();
-		sTx.text = tmpStr;
+		sTx.text = num.ToString();
 	}
 	
 	public void UpdateScore() {
