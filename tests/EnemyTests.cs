@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Jobs 14-17: the enemies, the spawners, projectiles and effects, the background.</summary>
+/// <summary>The enemies, the spawners, projectiles and effects, the background.</summary>
 public class EnemyTests : Play {
 	public EnemyTests() {
 		Begin(0);

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Jobs 1-6, 21 and 22: the menus, stages, game over, clear, pause, the banner and the json sample.</summary>
+/// <summary>The menus, stages, game over, clear, pause, the banner and the json sample.</summary>
 public class FlowTests : Play {
 	[Fact]
 	public void GameStartSetsUpTheStageAndDestroysTheOldWave() {

@@ -62,7 +62,7 @@ public sealed class ScoresServer : IDisposable {
 	}
 }
 
-/// <summary>Jobs 18-20: the ranking, the score upload and the daily stage.</summary>
+/// <summary>The ranking, the score upload and the daily stage.</summary>
 public class OnlineTests : Play, IClassFixture<ScoresServer> {
 	const string NameKey = "REPLACE_WITH_32_CHARACTER_KEY___";
 	const string NameIV = "REPLACE_WITH_32_CHARACTER_IV____";

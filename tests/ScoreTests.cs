@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 13: scores on screen and saved, the daily reset, the device id.</summary>
+/// <summary>Scores on screen and saved, the daily reset, the device id.</summary>
 public class ScoreTests : Play {
 	const string Key = "YOUR-32-CHARACTER-AES-KEY-HERE!!";
 	const string IV = "YOUR-32-CHARACTER-AES-IV-HERE!!!";

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Jobs 7-12: the ship's moves, fire, hits, sub weapons, weapon switch and levels.</summary>
+/// <summary>The ship's moves, fire, hits, sub weapons, weapon switch and levels.</summary>
 public class ShipTests : Play {
 	public ShipTests() {
 		Begin(0);
