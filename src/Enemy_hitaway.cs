@@ -15,8 +15,6 @@ public class Enemy_hitaway : MonoBehaviour {
 
     public float moveChangeSecond;
 
-    private float startPositionY;
-
     public int hp = 1;
     public int point = 100;
     public int waittime=20;
@@ -24,7 +22,6 @@ public class Enemy_hitaway : MonoBehaviour {
     // Use this for initialization
     IEnumerator Start () {
         spaceship = GetComponent<Spaceship>();
-        startPositionY = transform.position.y;
 
         // When the ship cannot shoot, the coroutine ends at once and the enemy never moves on its
         // own.
