@@ -215,7 +215,8 @@ public static class GameScene {
 
 	/// <summary>
 	/// A ship prefab: Spaceship, its own script, a body, an animator and its muzzles. An initPosition
-	/// sits beside the ship, not below it, so a container made as the ship leaves starts in DestroyArea.
+	/// sits beside the ship, half a unit above its centre, so a container made in the frame the ship
+	/// leaves DestroyArea still starts inside it.
 	/// </summary>
 	static GameObject Ship<T>(string name, string layer, float speed, float shotDelay, GameObject bullet, GameObject explosion, Action<T> setUp, params string[] muzzles) where T : Component, new() {
 		GameObject ship = Body(Make(name, null, layer), 0.8f, 0.8f);
@@ -228,7 +229,7 @@ public static class GameScene {
 		ship.AddComponent<Animator>();
 		foreach (string muzzle in muzzles) {
 			bool beside = muzzle == "initPosition";
-			Make(muzzle, ship.transform, null, beside ? 0.9f : 0f, beside ? 0f : -0.5f);
+			Make(muzzle, ship.transform, null, beside ? 0.9f : 0f, beside ? 0.5f : -0.5f);
 		}
 		return Prefab(ship, setUp);
 	}
