@@ -38,7 +38,7 @@ public class EnemyTests : Play {
 		Assert.Equal(shoots, Count<Bullet>() + Count<Missile>() + holder.transform.childCount - 1 > 0);
 		MonoBehaviour script = enemy.GetComponents<MonoBehaviour>()[1];
 		int point = (int)script.GetType().GetField("point").GetValue(script);
-		// From here only the enemy is shot: what it fired goes, and it fires no more.
+		// From here only the enemy is shot: the containers it dropped go, and it fires no more.
 		enemy.GetComponent<Spaceship>().shotDelay = float.MaxValue;
 		foreach (Transform fired in holder.transform.Cast<Transform>().Where(t => t != enemy.transform).ToArray()) Object.Destroy(fired.gameObject);
 		Program.Wait(0f);
